@@ -16,21 +16,14 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
 
     public class CommonFileDialogFilter
     {
-        private readonly string displayName;
-        private readonly string extension;
+        internal readonly string Filter;
 
         /// <summary>
         /// The extension may be given as ".zip" or "*.ogg"; both mean one extension.
         /// </summary>
         public CommonFileDialogFilter(string displayName, string extensionList)
         {
-            this.displayName = displayName;
-            extension = extensionList.TrimStart('*', '.');
-        }
-
-        public override string ToString()
-        {
-            return $"{displayName}|*.{extension}";
+            Filter = $"{displayName}|*.{extensionList.TrimStart('*', '.')}";
         }
     }
 
@@ -51,7 +44,7 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
         {
             CommonItemDialog dialog = IsFolderPicker ? new OpenFolderDialog() : new OpenFileDialog
             {
-                Filter = string.Join("|", Filters.Select(filter => filter.ToString()))
+                Filter = string.Join("|", Filters.Select(filter => filter.Filter))
             };
             dialog.DefaultDirectory = DefaultDirectory;
             dialog.Title = Title;
