@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Windows;
 
 namespace Passenger2_Companion
@@ -42,7 +43,15 @@ namespace Passenger2_Companion
                 // Report file is written before the clipboard and dialog, so it survives if either
                 // of those throws.
                 File.WriteAllText(crashReportPath, e.ExceptionObject.ToString());
-                Clipboard.SetText((e.ExceptionObject.ToString()));
+                // The clipboard needs a single-threaded apartment, which a worker thread may not
+                // have, so it is set from a thread of its own.
+                var clipboardThread = new Thread(() =>
+                {
+                    try { Clipboard.SetText((e.ExceptionObject.ToString())); } catch { }
+                });
+                clipboardThread.SetApartmentState(ApartmentState.STA);
+                clipboardThread.Start();
+                clipboardThread.Join();
                 MessageBox.Show("A fatal error occurred, and the application must now terminate.\n" +
                     "The error message has been copied to your clipboard, and saved to \n" +
                     crashReportPath + "\nPlease contact the developer and attach this information.");

@@ -290,10 +290,10 @@ public partial class CustomAnnouncementPackCreator
         Top = Properties.Settings.Default.CustomAnnouncementPackCreatorTop;
 
         // Ensure the position is valid (i.e. window is not rendered offscreen)
-        if (Left < 0 || Left >= SystemParameters.VirtualScreenWidth) {
+        if (Left < SystemParameters.VirtualScreenLeft || Left >= SystemParameters.VirtualScreenLeft + SystemParameters.VirtualScreenWidth) {
             Left = 0;
         }
-        if (Top < 0 || Top >= SystemParameters.VirtualScreenHeight) {
+        if (Top < SystemParameters.VirtualScreenTop || Top >= SystemParameters.VirtualScreenTop + SystemParameters.VirtualScreenHeight) {
             Top = 0;
         }
     }
@@ -324,7 +324,7 @@ public partial class CustomAnnouncementPackCreator
                 }
                 else {
                     // An option not in this combo's list gives -1, which leaves the combo with no
-                    // selection.
+                    // selection; saving then writes the first option, as for a missing field.
                     comboBox.SelectedIndex = comboBox.Items.IndexOf(option);
                 }
             }
@@ -384,8 +384,9 @@ public partial class CustomAnnouncementPackCreator
         }
         else {
             var comboBoxTag = (ComboBoxTag)comboBox.Tag;
-            // Last item selected: ask for a file. Cancelling falls back to the first option so the
-            // combo never shows "Custom File..." without a file.
+            // Last item selected: ask for a file. Cancelling keeps a file chosen before, or else
+            // falls back to the first option so the combo never shows "Custom File..." without a
+            // file.
             if (comboBox.SelectedIndex == comboBox.Items.Count - 1) {
                 var openFileDialog = new CommonOpenFileDialog();
                 openFileDialog.Filters.Add(new CommonFileDialogFilter("OGG Vorbis Files", "*.ogg"));
@@ -395,7 +396,7 @@ public partial class CustomAnnouncementPackCreator
                     UpdateComboBoxCustomFileName(comboBox);
                     comboBox.SelectedIndex = comboBox.Items.Count - 1;
                 }
-                else {
+                else if (comboBoxTag.CustomFile == null) {
                     comboBox.SelectedIndex = 0;
                 }
             }
@@ -480,7 +481,7 @@ public partial class CustomAnnouncementPackCreator
                 pack[field] = folder + "/" + Path.GetFileName(comboBoxTag.CustomFile);
             }
             else {
-                var selectedItem = comboBox.SelectedItem.ToString();
+                var selectedItem = (comboBox.SelectedItem ?? comboBox.Items[0]).ToString();
                 pack[field] = selectedItem;
             }
         }
@@ -507,8 +508,9 @@ public partial class CustomAnnouncementPackCreator
             }
 
             baseFolder = commonOpenFileDialog.FileName + "\\" + folder + "\\";
-            Directory.CreateDirectory(baseFolder + "\\" + folder);
         }
+        // An edited pack whose title changed gets a new folder beside the old one.
+        Directory.CreateDirectory(baseFolder + "\\" + folder);
 
         File.WriteAllText(baseFolder + "\\" + folder + "\\CustomAnnouncementPack.json", packString);
 
@@ -539,8 +541,9 @@ public partial class CustomAnnouncementPackCreator
             File.Delete(destFile);
             File.Delete(tmpFile);
 
-            // Create the .zip archive, first in the system temp folder
-            ZipFile.CreateFromDirectory(baseFolder, tmpFile);
+            // Create the .zip archive, first in the system temp folder. Only the pack folder goes
+            // in, as the zip's single top folder, since the base may hold other packs.
+            ZipFile.CreateFromDirectory(baseFolder + "\\" + folder, tmpFile, CompressionLevel.Optimal, true);
 
             // Move the successfully created .zip file to the final location
             File.Move(tmpFile, destFile);

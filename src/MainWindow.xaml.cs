@@ -26,11 +26,11 @@ namespace Passenger2_Companion
             this.Left = Passenger2_Companion.Properties.Settings.Default.MainWindowLeft;
             this.Top = Passenger2_Companion.Properties.Settings.Default.MainWindowTop;
 
-            if (Left < 0 || Left >= SystemParameters.VirtualScreenWidth)
+            if (Left < SystemParameters.VirtualScreenLeft || Left >= SystemParameters.VirtualScreenLeft + SystemParameters.VirtualScreenWidth)
             {
                 Left = 0;
             }
-            if (Top < 0 || Top >= SystemParameters.VirtualScreenHeight)
+            if (Top < SystemParameters.VirtualScreenTop || Top >= SystemParameters.VirtualScreenTop + SystemParameters.VirtualScreenHeight)
             {
                 Top = 0;
             }
@@ -169,7 +169,7 @@ namespace Passenger2_Companion
             {
                 // The +1 skips the "PackN" header line, so the header and the closing brace stay
                 // in place and only the body between them is replaced.
-                int startOfOldPack = fileLines.FindIndex(s => s.Contains($"Pack{foundIndex}")) + 1;
+                int startOfOldPack = fileLines.FindIndex(s => s.Trim().StartsWith($"\"Pack{foundIndex}\"")) + 1;
                 while (!fileLines[startOfOldPack].Contains("}"))
                 {
                     fileLines.RemoveAt(startOfOldPack);
@@ -276,7 +276,7 @@ namespace Passenger2_Companion
             var fileLines = configText.Split(configText.Contains("\r\n") ? "\r\n" : "\n").ToList();
             // Unlike the update path, no +1 is used here, so the header line is removed along with
             // the body.
-            int startOfPack = fileLines.FindIndex(s => s.Contains($"Pack{foundIndex}"));
+            int startOfPack = fileLines.FindIndex(s => s.Trim().StartsWith($"\"Pack{foundIndex}\""));
             while (!fileLines[startOfPack].Contains("}"))
             {
                 fileLines.RemoveAt(startOfPack);
