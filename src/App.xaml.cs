@@ -47,7 +47,11 @@ namespace Passenger2_Companion
                 // have, so it is set from a thread of its own.
                 var clipboardThread = new Thread(() =>
                 {
-                    try { Clipboard.SetText((e.ExceptionObject.ToString())); } catch { }
+                    try
+                    {
+                        Clipboard.SetText((e.ExceptionObject.ToString()));
+                    }
+                    catch { }
                 });
                 clipboardThread.SetApartmentState(ApartmentState.STA);
                 clipboardThread.Start();
