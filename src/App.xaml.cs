@@ -49,7 +49,7 @@ namespace Passenger2_Companion
                 {
                     try
                     {
-                        Clipboard.SetText((e.ExceptionObject.ToString()));
+                        Clipboard.SetText(e.ExceptionObject.ToString());
                     }
                     catch { }
                 });
