@@ -166,12 +166,10 @@ public partial class CustomAnnouncementPackCreator
         var columns = (int)System.Math.Ceiling(FieldTypes.Count / 20f);
         grid = new Grid();
         for (var i = 0; i < columns * 2; i++) {
-            var columnDefinition = new ColumnDefinition();
-            grid.ColumnDefinitions.Add(columnDefinition);
+            grid.ColumnDefinitions.Add(new ColumnDefinition());
         }
         for (var i = 0; i < 20; i++) {
-            var rowDefinition = new RowDefinition();
-            grid.RowDefinitions.Add(rowDefinition);
+            grid.RowDefinitions.Add(new RowDefinition());
         }
 
         // Start at 1 to skip "Title", which is laid out above the grid.
@@ -481,8 +479,7 @@ public partial class CustomAnnouncementPackCreator
                 pack[field] = folder + "/" + Path.GetFileName(comboBoxTag.CustomFile);
             }
             else {
-                var selectedItem = (comboBox.SelectedItem ?? comboBox.Items[0]).ToString();
-                pack[field] = selectedItem;
+                pack[field] = (comboBox.SelectedItem ?? comboBox.Items[0]).ToString();
             }
         }
 
